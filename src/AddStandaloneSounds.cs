@@ -1,0 +1,34 @@
+using EduUtils.Interface.CapitolInterface;
+using EduUtils.Sound;
+using EduUtils.Sound.UI;
+using UnityEngine;
+
+[ExecuteInEditMode]
+public class AddStandaloneSounds : MonoBehaviour
+{
+	public AudioClip backBtn;
+	public AudioClip closeBtn;
+	public AudioClip continueBtn;
+	public AudioClip CuprinsButton;
+	public AudioClip restartBtn;
+	public AudioClip settings;
+	public AudioClip startBtn;
+	public AudioClip title;
+	public AudioClip TeachersWandBtn;
+	public AudioClip cap1;
+	public AudioClip cap2;
+	public AudioClip cap3;
+	public AudioClip cap4;
+	public AudioClip cap5;
+	public AudioClip cap6;
+	public AudioClip cap7;
+	public AudioClip cap8;
+	public AudioClip gameBtn;
+
+	void Awake()
+	{
+	}
+	void Update()
+	{
+	}
+}
