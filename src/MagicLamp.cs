@@ -348,8 +348,8 @@ public class MagicLamp : MonoBehaviour
                     canClick = false;
                     for (int a = 0; a < allSelected.Count; a++)
                     {
-                        (allSelected[a].transform.DOMove(new Vector3(bagPos.transform.position.x, bagPos.transform.position.y, 0f), 0.3f).SetEase(Ease.OutBack));
-                        (allSelected[a].transform.DOScale(new Vector3(0.5f, 0.5f, 0f), 0.3f).SetEase(Ease.OutBack));
+                        allSelected[a].transform.DOMove(new Vector3(bagPos.transform.position.x, bagPos.transform.position.y, 0f), 0.3f).SetEase(Ease.OutBack);
+                        allSelected[a].transform.DOScale(new Vector3(0.5f, 0.5f, 0f), 0.3f).SetEase(Ease.OutBack);
                     }
                     // Matches the 0.3 s bag tween so the star burst appears as the items land.
                     Invoke("effectMaker", 0.3f);
@@ -601,8 +601,8 @@ public class MagicLamp : MonoBehaviour
                 canClick = false;
                 for (int a = 0; a < allSelected.Count; a++)
                 {
-                    (allSelected[a].transform.DOMove(new Vector3(bagPos.transform.position.x, bagPos.transform.position.y, 0f), 0.3f).SetEase(Ease.OutBack));
-                    (allSelected[a].transform.DOScale(new Vector3(0.5f, 0.5f, 0f), 0.3f).SetEase(Ease.OutBack));
+                    allSelected[a].transform.DOMove(new Vector3(bagPos.transform.position.x, bagPos.transform.position.y, 0f), 0.3f).SetEase(Ease.OutBack);
+                    allSelected[a].transform.DOScale(new Vector3(0.5f, 0.5f, 0f), 0.3f).SetEase(Ease.OutBack);
                 }
                 Invoke("effectMaker", 0.3f);
                 for (int a = 0; a < circles.Length; a++)
