@@ -25,8 +25,9 @@ namespace Example
             ("Interface_Capitol", InterfaceCapitol),
             ("Tutorials", Tutorials),
             ("StarsView", StarsView),
+            ("AnimalsAndRooms", AnimalsAndRooms),
         };
-        static readonly string[] Games = { };
+        static readonly string[] Games = { "AnimalsAndRooms" };
 
         public static void Setup()
         {

@@ -32,6 +32,31 @@ public abstract class Play : IDisposable
     protected static string[] Heard(string text) => Regex.Matches(text, "♪ (.*)").Select(m => m.Groups[1].Value.Trim()).ToArray();
     protected static int Count(string text, string what) => Regex.Matches(text, Regex.Escape(what)).Count;
 
+    int promptsHeard;
+
+    /// <summary>Waits until one of the voice clips is heard, then for the clip to end; its name.</summary>
+    protected string AwaitPrompt(string[] voices, float clipLength = 1)
+    {
+        int mark = promptsHeard;
+        promptsHeard = Mark;
+        for (int i = 0; i < 200; i++)
+        {
+            var heard = Heard(Since(mark)).Where(voices.Contains).ToArray();
+            if (heard.Length > 0)
+            {
+                promptsHeard = Mark;
+                Wait(clipLength + 0.05f);
+                return heard.Last();
+            }
+            Wait(0.05f);
+        }
+        throw new InvalidOperationException("no prompt heard");
+    }
+
+    /// <summary>The ObjectSequence under the path whose shown child has the name (or not, if wrong).</summary>
+    protected static GameObject Showing(string[] paths, string name, bool wrong = false) =>
+        paths.Select(Find).First(g => (g.GetComponent<EduUtils.Visual.ObjectSequence>().CurrentChild.name == name) != wrong);
+
     protected static void Load(string scene) => EngineHost.LoadScene(scene);
     protected static void Wait(float seconds) => EngineHost.Run(seconds);
     protected static GameObject Find(string name) => GameObject.Find(name) ?? throw new InvalidOperationException("no " + name);
