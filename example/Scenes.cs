@@ -26,8 +26,9 @@ namespace Example
             ("Tutorials", Tutorials),
             ("StarsView", StarsView),
             ("AnimalsAndRooms", AnimalsAndRooms),
+            ("Fishies", Fishies),
         };
-        static readonly string[] Games = { "AnimalsAndRooms" };
+        static readonly string[] Games = { "AnimalsAndRooms", "Fishies" };
 
         public static void Setup()
         {

@@ -46,7 +46,7 @@ namespace UnityEngine
 
     public class LineRenderer : Behaviour
     {
-        Vector3[] points = new Vector3[0];
+        [SerializeField] Vector3[] points = new Vector3[0];
         public int positionCount { get => points.Length; set => Array.Resize(ref points, value); }
         public void SetPositions(Vector3[] positions) => Array.Copy(positions, points, Math.Min(positions.Length, points.Length));
         public Vector3 GetPosition(int index) => points[index];
