@@ -27,8 +27,9 @@ namespace Example
             ("StarsView", StarsView),
             ("AnimalsAndRooms", AnimalsAndRooms),
             ("Fishies", Fishies),
+            ("BooringPuzzle", BooringPuzzle),
         };
-        static readonly string[] Games = { "AnimalsAndRooms", "Fishies" };
+        static readonly string[] Games = { "AnimalsAndRooms", "Fishies", "BooringPuzzle" };
 
         public static void Setup()
         {

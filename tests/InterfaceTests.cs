@@ -17,7 +17,7 @@ public class InterfaceTests : Play
         Click("gameBtn");
         Assert.Equal("Tutorials", EngineHost.Scene);
         Click("continueButton");
-        Assert.Equal(1, Count(Out + Errors, "cap2game1"));
+        Assert.Equal("cap2game1", EngineHost.Scene);
     }
 
     [Fact]

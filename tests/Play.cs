@@ -14,7 +14,6 @@ public abstract class Play : IDisposable
     protected Play()
     {
         Scenes.Setup();
-        EduUtils.Interface.Navigation.Navigator.getInstance().sceneToLoad = "";
         Console.SetOut(output);
         Console.SetError(errors);
     }

@@ -56,10 +56,11 @@ public class ScreensTests : Play
         Load("Tutorials");
         Assert.Equal(new[] { "image3" }, Enumerable.Range(1, 8).Select(i => "image" + i).Where(n => GameObject.Find(n) != null));
         Assert.Equal(new[] { "tutorial3" }, Heard(Since(mark)));
-        EngineHost.Press(Find("continueButton"));
-        EngineHost.Press(Find("continueButton"));
+        var button = Find("continueButton");
+        EngineHost.Press(button);
+        EngineHost.Press(button);
         Wait(0.1f);
-        Assert.Equal(1, Count(Out + Errors, "cap3game1"));
+        Assert.Equal(1, Count(Out, "scene cap3game1"));
     }
 
     [Fact]
