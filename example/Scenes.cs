@@ -28,8 +28,9 @@ namespace Example
             ("AnimalsAndRooms", AnimalsAndRooms),
             ("Fishies", Fishies),
             ("BooringPuzzle", BooringPuzzle),
+            ("Casper", Casper),
         };
-        static readonly string[] Games = { "AnimalsAndRooms", "Fishies", "BooringPuzzle" };
+        static readonly string[] Games = { "AnimalsAndRooms", "Fishies", "BooringPuzzle", "Casper" };
 
         public static void Setup()
         {

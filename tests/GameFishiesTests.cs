@@ -18,7 +18,7 @@ public class GameFishiesTests : Play
         }
         Click(Showing(Cards, asked));
         Wait(0.8f);
-        Assert.Equal(asked, Showing(new[] { "animal" }, asked).GetComponent<EduUtils.Visual.ObjectSequence>().CurrentChild.name);
+        Assert.Equal(asked, Shown(Find("animal")));
     }
 
     static void Touch(string a, string b) => EngineHost.Touch(Find(a), Find(b));

@@ -54,7 +54,10 @@ public abstract class Play : IDisposable
 
     /// <summary>The ObjectSequence under the path whose shown child has the name (or not, if wrong).</summary>
     protected static GameObject Showing(string[] paths, string name, bool wrong = false) =>
-        paths.Select(Find).First(g => (g.GetComponent<EduUtils.Visual.ObjectSequence>().CurrentChild.name == name) != wrong);
+        paths.Select(Find).First(g => (Shown(g) == name) != wrong);
+
+    /// <summary>The name of the child an ObjectSequence shows.</summary>
+    protected static string Shown(GameObject g) => g.GetComponent<EduUtils.Visual.ObjectSequence>().CurrentChild.name;
 
     protected static void Load(string scene) => EngineHost.LoadScene(scene);
     protected static void Wait(float seconds) => EngineHost.Run(seconds);

@@ -41,7 +41,7 @@ namespace UnityEngine
         public int sortingOrder;
         public Bounds bounds => new Bounds(transform.position, sprite == null ? Vector3.zero
             : new Vector3(sprite.rect.width / sprite.pixelsPerUnit, sprite.rect.height / sprite.pixelsPerUnit, 0));
-        internal override string Describe() => $"alpha {color.a:0.##}";
+        internal override string Describe() => color.a < 1 ? $"alpha {color.a:0.##}" : null;
     }
 
     public class LineRenderer : Behaviour
