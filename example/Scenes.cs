@@ -29,8 +29,9 @@ namespace Example
             ("Fishies", Fishies),
             ("BooringPuzzle", BooringPuzzle),
             ("Casper", Casper),
+            ("Dwarfs", Dwarfs),
         };
-        static readonly string[] Games = { "AnimalsAndRooms", "Fishies", "BooringPuzzle", "Casper" };
+        static readonly string[] Games = { "AnimalsAndRooms", "Fishies", "BooringPuzzle", "Casper", "Dwarfs" };
 
         public static void Setup()
         {
