@@ -30,8 +30,9 @@ namespace Example
             ("BooringPuzzle", BooringPuzzle),
             ("Casper", Casper),
             ("Dwarfs", Dwarfs),
+            ("Jepu", Jepu),
         };
-        static readonly string[] Games = { "AnimalsAndRooms", "Fishies", "BooringPuzzle", "Casper", "Dwarfs" };
+        static readonly string[] Games = { "AnimalsAndRooms", "Fishies", "BooringPuzzle", "Casper", "Dwarfs", "Jepu" };
 
         public static void Setup()
         {
