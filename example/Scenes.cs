@@ -31,8 +31,9 @@ namespace Example
             ("Casper", Casper),
             ("Dwarfs", Dwarfs),
             ("Jepu", Jepu),
+            ("MagicLamp", MagicLamp),
         };
-        static readonly string[] Games = { "AnimalsAndRooms", "Fishies", "BooringPuzzle", "Casper", "Dwarfs", "Jepu" };
+        static readonly string[] Games = { "AnimalsAndRooms", "Fishies", "BooringPuzzle", "Casper", "Dwarfs", "Jepu", "MagicLamp" };
 
         public static void Setup()
         {
