@@ -32,8 +32,9 @@ namespace Example
             ("Dwarfs", Dwarfs),
             ("Jepu", Jepu),
             ("MagicLamp", MagicLamp),
+            ("StarCatcher", StarCatcher),
         };
-        static readonly string[] Games = { "AnimalsAndRooms", "Fishies", "BooringPuzzle", "Casper", "Dwarfs", "Jepu", "MagicLamp" };
+        static readonly string[] Games = { "AnimalsAndRooms", "Fishies", "BooringPuzzle", "Casper", "Dwarfs", "Jepu", "MagicLamp", "StarCatcher" };
 
         public static void Setup()
         {
