@@ -176,7 +176,7 @@ namespace UnityEngine
 
     public partial class GameObject
     {
-        public static GameObject FindWithTag(string tag) => Engine.SceneObjects(true).FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
+        public static GameObject FindWithTag(string tag) => Engine.SceneObjects(true).FirstOrDefault(g => g.tag == tag);
     }
 }
 

@@ -98,7 +98,7 @@ namespace UnityEngine
         public static GameObject Find(string name)
         {
             var parts = name.Trim('/').Split('/');
-            return Engine.SceneObjects().FirstOrDefault(g => g.activeInHierarchy && Matches(g.transform, parts, parts.Length - 1));
+            return Engine.SceneObjects(true).FirstOrDefault(g => Matches(g.transform, parts, parts.Length - 1));
         }
         static bool Matches(Transform t, string[] parts, int i)
         {
