@@ -31,8 +31,7 @@ public class GameAnimalsTests : Play
         }).ToArray();
         Assert.Equal(Furniture.OrderBy(f => f), asked3.OrderBy(f => f));
         Wait(1.2f);
-        Assert.Contains("went wrong: 3 times", Out);
-        Assert.Equal("StarsView", UnityEngine.EngineHost.Scene);
+        EndsInStarsView(3);
     }
 
     [Fact]

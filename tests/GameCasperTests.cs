@@ -31,8 +31,7 @@ public class GameCasperTests : Play
             Wait(1.05f);
             Assert.Equal(basket, item.transform.position);
         }
-        Assert.Contains("went wrong: 1 times", Out);
-        Assert.Equal("StarsView", EngineHost.Scene);
+        EndsInStarsView(1);
     }
 
     [Fact]

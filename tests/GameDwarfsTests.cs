@@ -45,8 +45,7 @@ public class GameDwarfsTests : Play
                 Assert.True(dwarf.transform.Find("eyes").gameObject.activeSelf);
                 Wait(1.05f);
             }
-        Assert.Contains("went wrong: 1 times", Out);
-        Assert.Equal("StarsView", EngineHost.Scene);
+        EndsInStarsView(1);
     }
 
     [Fact]

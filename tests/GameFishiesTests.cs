@@ -53,8 +53,7 @@ public class GameFishiesTests : Play
         FailOnTheRock();
         Assert.Contains("level finish bad", Out);
         SwimThroughStarfish("starfish1");
-        Assert.Contains("went wrong: 2 times", Out);
-        Assert.Equal("StarsView", EngineHost.Scene);
+        EndsInStarsView(2);
     }
 
     [Fact]

@@ -66,7 +66,6 @@ public class GameJepuTests : Play
         }
         RunTo(264.5f);
         Wait(2.5f);
-        Assert.Contains("went wrong: 2 times", Out);
-        Assert.Equal("StarsView", EngineHost.Scene);
+        EndsInStarsView(2);
     }
 }

@@ -45,8 +45,7 @@ public class GameLampTests : Play
                 Assert.True(Answer(question));
             }
         Wait(1.6f);
-        Assert.Contains("went wrong: 1 times", Out);
-        Assert.Equal("StarsView", EngineHost.Scene);
+        EndsInStarsView(1);
     }
 
     [Fact]

@@ -47,8 +47,7 @@ public class GamePuzzleTests : Play
             }
             Wait(1.1f);
         }
-        Assert.Contains("went wrong: 2 times", Out);
-        Assert.Equal("StarsView", EngineHost.Scene);
+        EndsInStarsView(2);
     }
 
     [Fact]

@@ -43,7 +43,6 @@ public class GameStarsTests : Play
             if (level < 8) Assert.Equal("full", Shown(Find("starSlot" + level)));
             Wait(0.9f);
         }
-        Assert.Contains("went wrong: 1 times", Out);
-        Assert.Equal("StarsView", EngineHost.Scene);
+        EndsInStarsView(1);
     }
 }

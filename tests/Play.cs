@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Example;
 using UnityEngine;
+using Xunit;
 
 /// <summary>Plays the example's scenes as a player: what is heard (♪ lines) and printed is captured.</summary>
 public abstract class Play : IDisposable
@@ -58,6 +59,13 @@ public abstract class Play : IDisposable
 
     /// <summary>The name of the child an ObjectSequence shows.</summary>
     protected static string Shown(GameObject g) => g.GetComponent<EduUtils.Visual.ObjectSequence>().CurrentChild.name;
+
+    /// <summary>The game handed its mistakes to the star screen and loaded it.</summary>
+    protected void EndsInStarsView(int wrong)
+    {
+        Assert.Contains($"went wrong: {wrong} times", Out);
+        Assert.Equal("StarsView", EngineHost.Scene);
+    }
 
     protected static void Load(string scene) => EngineHost.LoadScene(scene);
     protected static void Wait(float seconds) => EngineHost.Run(seconds);
