@@ -24,13 +24,14 @@ namespace Example
             return c;
         }
 
-        /// <summary>A drawn-path puzzle prefab: markers 1..n between start and end, starfish and one obstacle.</summary>
+        /// <summary>A drawn-path puzzle prefab: markers 1..n between start and end (a path that misses the starfish), starfish and one obstacle.</summary>
         static LineDragger Puzzle(string name, FishiesLevelManager manager, ParticleSystemCleaner badEffect, Vector2[] markers, Vector2[] starfish, Vector2 obstacle)
         {
             var level = Add<LineDragger>(name);
             level.animal = Seq("animal", level.gameObject, -8, 0, SeaAnimals);
             foreach (var child in level.animal.children) child.AddComponent<Animator>();
             Collider<BoxCollider2D>(level.animal.gameObject, false);
+            level.animal.gameObject.AddComponent<Rigidbody2D>().isKinematic = true;
             level.creator = Add<PathCreator>("path", level.gameObject);
             level.creator.pathRenderer = level.creator.gameObject.AddComponent<LineRenderer>();
             level.creator.startObject = Obj("start", level.gameObject, -8, 0).transform;
@@ -56,8 +57,8 @@ namespace Example
             var badEffect = EffectPrefab<ParticleSystemCleaner>("badEffect");
             manager.levels = new[]
             {
-                Puzzle("puzzle1", manager, badEffect, new[] { new Vector2(-3, 2), new Vector2(3, -2) }, new[] { new Vector2(-3, 2), new Vector2(3, -2) }, new Vector2(0, 3)),
-                Puzzle("puzzle2", manager, badEffect, new[] { new Vector2(-4, -2), new Vector2(0, 2), new Vector2(4, -2) }, new[] { new Vector2(0, 2) }, new Vector2(0, -2)),
+                Puzzle("puzzle1", manager, badEffect, new[] { new Vector2(-3, -2), new Vector2(3, 2) }, new[] { new Vector2(-3, 2), new Vector2(3, -2) }, new Vector2(0, 3)),
+                Puzzle("puzzle2", manager, badEffect, new[] { new Vector2(-4, -2), new Vector2(0, 0), new Vector2(4, -2) }, new[] { new Vector2(0, 2) }, new Vector2(0, -2)),
             };
             manager.playButton = Obj("playButton", null, -8, -4);
             manager.restartButton = Obj("restartButton", null, -6, -4);

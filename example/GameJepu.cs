@@ -22,13 +22,16 @@ namespace Example
             feet.reference = game;
             Collider<BoxCollider2D>(feet.gameObject, false);
             game.groundHolder = Obj("groundHolder");
-            foreach (var (x, i) in new[] { 0, 60, 120, 180, 240 }.Select((x, i) => (x, i)))
-                Collider<BoxCollider2D>(Obj("ground" + (i + 1), game.groundHolder, x + 25, -4), false);
+            // The feet stand on the ground's top at y -3.21, where the final run puts the runner;
+            // gaps of 3 units between the boxes.
+            float[] edges = { -5, 20, 23, 90, 93, 170, 173, 245, 248, 290 };
+            for (int i = 0; i < 5; i++)
+                Collider<BoxCollider2D>(Obj("ground" + (i + 1), game.groundHolder, (edges[2 * i] + edges[2 * i + 1]) / 2, -4.708706f), false).size = new Vector2(edges[2 * i + 1] - edges[2 * i], 1);
             float[] eggX = { 30, 70, 110, 150, 190, 230 };
             game.eggs = eggX.Select((x, i) =>
             {
                 var egg = Seq("Eggs" + i, null, x, -2, EggColours.Select(c => "egg_" + c));
-                Collider<BoxCollider2D>(egg.gameObject);
+                Collider<BoxCollider2D>(egg.gameObject).size = new Vector2(1, 8);
                 egg.gameObject.AddComponent<JepuCollAndAnim>().mainReference = game;
                 return egg.gameObject;
             }).ToArray();
@@ -36,7 +39,7 @@ namespace Example
             (game.ansGr0, game.ansGr1, game.ansGr2, game.ansGr3, game.ansGr4, game.ansGr5) = (groups[0], groups[1], groups[2], groups[3], groups[4], groups[5]);
             foreach (var (x, i) in new[] { 45, 130, 215 }.Select((x, i) => (x, i)))
             {
-                var spike = Add<JepuCollAndAnim>("sunike" + (i + 1), null, x, -3);
+                var spike = Add<JepuCollAndAnim>("sunike" + (i + 1), null, x, -3.708706f);
                 spike.mainReference = game;
                 Collider<BoxCollider2D>(spike.gameObject);
             }

@@ -24,9 +24,12 @@ namespace Example
             game.lvls = Enumerable.Range(0, 8).Select(i =>
             {
                 var level = Obj("level" + (i + 1), null, 0, 0, false);
-                Add<ScaleClick>("obstacle_shape", level, 0, 1 - i % 3).gameObject.AddComponent<BoxCollider2D>();
-                Collider<BoxCollider2D>(Add<StarCollider>("star", level, 6, 2).gameObject);
-                ShapeSequence("character", level, -6, 2);
+                float y = 1 - i % 3;
+                Add<ScaleClick>("obstacle_shape", level, 0, y).gameObject.AddComponent<BoxCollider2D>().size = new Vector2(4, 1);
+                // The character rests on the obstacle's end and falls onto the star once taps have
+                // shrunk the obstacle below 0.625.
+                Collider<BoxCollider2D>(Add<StarCollider>("star", level, 1.75f, y - 3).gameObject);
+                ShapeSequence("character", level, 1.75f, y + 1.5f).gameObject.AddComponent<Rigidbody2D>();
                 return level;
             }).ToArray();
             game.mainCharacter = game.lvls.Select(l => l.transform.Find("character").gameObject).ToArray();

@@ -42,18 +42,13 @@ namespace Example
                     break;
                 case "drag": if ((t = Target(1)) != null) EngineHost.Drag(t, new Vector3(Number(w[2]), Number(w[3]))); else EngineHost.Frame(); break;
                 case "key": EngineHost.PressKey(Enum.Parse<KeyCode>(w[1], true)); break;
-                case "touch":
-                    var a = Target(1);
-                    var b = Target(2);
-                    if (a != null && b != null) EngineHost.Touch(a, b); else EngineHost.Frame();
-                    break;
                 case "move":
                     if ((t = Target(1)) != null) t.transform.position = new Vector3(Number(w[2]), Number(w[3]));
                     EngineHost.Frame();
                     break;
                 case "wait": EngineHost.Run(Number(w[1])); break;
                 case "look": Console.Write(EngineHost.Listing()); EngineHost.Frame(); break;
-                default: Console.WriteLine("commands: click, down, up, hover, drag, key, touch, move, wait, look, quit"); break;
+                default: Console.WriteLine("commands: click, down, up, hover, drag, key, move, wait, look, quit"); break;
             }
             return true;
         }

@@ -21,19 +21,11 @@ public class GameFishiesTests : Play
         Assert.Equal(asked, Shown(Find("animal")));
     }
 
-    static void Touch(string a, string b) => EngineHost.Touch(Find(a), Find(b));
-
-    static void FailOnTheRock()
+    /// <summary>Drags markers to the points, then plays the puzzle to its end.</summary>
+    static void Swim(params (string marker, float x, float y)[] drags)
     {
+        foreach (var (marker, x, y) in drags) EngineHost.Drag(Find(marker), new Vector3(x, y));
         Click("playButton");
-        Touch("animal", "rock");
-        Wait(2.2f);
-    }
-
-    static void SwimThroughStarfish(params string[] starfish)
-    {
-        Click("playButton");
-        foreach (var s in starfish) Touch("animal", s);
         Wait(9.2f);
     }
 
@@ -42,18 +34,22 @@ public class GameFishiesTests : Play
     {
         Load("cap2game1");
         CardRound(wrongFirst: true);
+        Swim();
+        Assert.Contains("level finish bad", Out);
+        Assert.DoesNotContain("Collected starfish", Out);
         var marker = Find("marker1");
-        EngineHost.Drag(marker, new Vector3(-3, 3.5f));
-        Assert.Equal(new Vector3(-3, 3.5f), marker.transform.position);
+        EngineHost.Drag(marker, new Vector3(-3, 2));
+        Assert.Equal(new Vector3(-3, 2), marker.transform.position);
         var line = Find("path").GetComponent<LineRenderer>();
-        Assert.Contains(Enumerable.Range(0, line.positionCount).Select(line.GetPosition), p => (p - new Vector3(-3, 3.5f, -1)).magnitude < 0.05f);
-        SwimThroughStarfish("starfish1", "starfish2");
+        Assert.Contains(Enumerable.Range(0, line.positionCount).Select(line.GetPosition), p => (p - new Vector3(-3, 2, -1)).magnitude < 0.05f);
+        Swim(("marker2", 3, -2));
+        Assert.Equal(2, Count(Out, "Collected starfish"));
         Assert.Contains("level finish good", Out);
         CardRound();
-        FailOnTheRock();
-        Assert.Contains("level finish bad", Out);
-        SwimThroughStarfish("starfish1");
-        EndsInStarsView(2);
+        Swim(("marker2", 0, -2));
+        Assert.Contains("Hit obstacle", Out);
+        Swim(("marker2", 0, 2));
+        EndsInStarsView(3);
     }
 
     [Fact]
@@ -75,12 +71,12 @@ public class GameFishiesTests : Play
         var before = marker.transform.position;
         EngineHost.Drag(marker, new Vector3(0, -4));
         Assert.Equal(before, marker.transform.position);
-        Touch("animal", "rock");
-        Wait(2.2f);
-        FailOnTheRock();
-        SwimThroughStarfish("starfish1", "starfish2");
+        Wait(8);
+        Swim(("marker1", 0, 3));
+        Assert.Equal(2, Count(Out, "level finish bad"));
+        Swim(("marker1", -3, 2), ("marker2", 3, -2));
         CardRound();
-        SwimThroughStarfish("starfish1");
+        Swim(("marker2", 0, 2));
         Assert.Contains("went wrong: 1 times", Out);
     }
 

@@ -18,7 +18,7 @@ public class GameStarsTests : Play
     }
 
     [Fact]
-    public void ShapeRoundsAndEightLevelsEndInStarsView()
+    public void ShapeRoundsAndEightLevelsCaughtByShrinkingEndInStarsView()
     {
         Load("cap8game1");
         for (int level = 1; level <= 8; level++)
@@ -33,13 +33,15 @@ public class GameStarsTests : Play
             }
             if (level == 1)
             {
-                Assert.Equal(0.1f, Tap(20), 2);
+                Assert.Equal(0.65f, Tap(7), 3);
+                Wait(1.5f);
+                Assert.NotNull(GameObject.Find("star"));
                 Click("reloadBtn");
                 Assert.Equal(1f, Find("obstacle_shape").transform.localScale.x);
             }
-            Assert.Equal(0.95f, Tap(1), 3);
-            var character = Find("character");
-            EngineHost.Touch(character.GetComponent<EduUtils.Visual.ObjectSequence>().CurrentChild, Find("star"));
+            Assert.Equal(0.6f, Tap(8), 3);
+            Wait(1.2f);
+            Assert.Null(GameObject.Find("star"));
             if (level < 8) Assert.Equal("full", Shown(Find("starSlot" + level)));
             Wait(0.9f);
         }

@@ -2,6 +2,7 @@
 // plain 2D physics, audio that prints what it plays, particle systems, time, input, debug log,
 // application paths, resources and scene loading. Plain: it lets the scripts run.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 
@@ -64,17 +65,68 @@ namespace UnityEngine
     {
         public Vector2 velocity;
         public bool isKinematic;
-        public float mass = 1, rotation;
+        public float mass = 1, rotation, gravityScale = 1;
         public void AddForce(Vector2 force) => velocity = velocity + force * (Engine.step / mass);
-        internal override void Tick() { if (!isKinematic) transform.position = transform.position + (Vector3)velocity * Engine.step; }
+
+        /// <summary>
+        /// Falls by gravity and moves by its velocity; moving down onto a solid collider that has no
+        /// body, it stops on its top.
+        /// </summary>
+        internal void Move(List<Collider2D> colliders)
+        {
+            velocity.y -= 9.81f * gravityScale * Engine.step;
+            float drop = velocity.y * Engine.step, lift = 0;
+            transform.position = transform.position + (Vector3)velocity * Engine.step;
+            if (drop >= 0) return;
+            foreach (var own in colliders.Where(c => c.body == this && !c.isTrigger))
+                foreach (var ground in colliders.Where(c => c.body == null && !c.isTrigger))
+                {
+                    Rect a = own.box, b = ground.box;
+                    float top = b.y + b.height;
+                    if (a.x < b.x + b.width && b.x < a.x + a.width && a.y < top && a.y - drop >= top - 1e-3f)
+                        lift = Math.Max(lift, top - a.y);
+                }
+            if (lift == 0) return;
+            transform.position = transform.position + new Vector3(0, lift);
+            velocity.y = 0;
+        }
     }
 
     public class Collider2D : Behaviour
     {
         public bool isTrigger;
         public bool IsTouching(Collider2D other) => Engine.contacts.Contains((this, other)) || Engine.contacts.Contains((other, this));
+
+        /// <summary>The Rigidbody2D on this object or a parent, if any.</summary>
+        internal Rigidbody2D body
+        {
+            get
+            {
+                for (var t = transform; t != null; t = t.parent)
+                    if (t.gameObject.GetComponent<Rigidbody2D>() is Rigidbody2D b) return b;
+                return null;
+            }
+        }
+
+        internal virtual Vector2 extent => new Vector2(1, 1);
+
+        /// <summary>A box of the collider's size times the object's scale, at the object's position.</summary>
+        internal Rect box
+        {
+            get
+            {
+                Vector3 p = transform.position, s = transform.localScale;
+                float w = Math.Abs(extent.x * s.x), h = Math.Abs(extent.y * s.y);
+                return new Rect(p.x - w / 2, p.y - h / 2, w, h);
+            }
+        }
     }
-    public class BoxCollider2D : Collider2D { public Vector2 size = new Vector2(1, 1); }
+    public class BoxCollider2D : Collider2D
+    {
+        public Vector2 size = new Vector2(1, 1);
+        internal override Vector2 extent => size;
+        internal override string Describe() => size.x == 1 && size.y == 1 ? null : $"box {size.x:0.##} x {size.y:0.##}";
+    }
     public class PolygonCollider2D : Collider2D { }
 
     public class Collision2D

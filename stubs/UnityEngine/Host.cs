@@ -1,6 +1,6 @@
 // Host API of the Unity stand-in, no part of Unity's surface: what the engine's host (example/ and
 // tests/) does to a running game. Register scene builders, load scenes, run frames, feed the
-// pointer, keys and contacts, mark prefabs, and list what the player sees.
+// pointer and keys, mark prefabs, and list what the player sees.
 using System;
 using System.Linq;
 using System.Text;
@@ -41,13 +41,6 @@ namespace UnityEngine
             return prefab;
         }
 
-        static void Send(GameObject g, string message, params object[] args)
-        {
-            if (g == null || !g.activeInHierarchy) return;
-            foreach (var m in g.components.OfType<MonoBehaviour>().ToList())
-                if (m.enabled && !m.destroyed) Engine.Call(m, message, args);
-        }
-
         static void InFrame(Action action)
         {
             Engine.inputPhase.Add(action);
@@ -60,7 +53,7 @@ namespace UnityEngine
             Input.mousePosition = target.transform.position;
             pressed = target;
             dragged = false;
-            Send(target, "OnMouseDown");
+            Engine.Send(target, "OnMouseDown");
         });
 
         public static void Release() => InFrame(() =>
@@ -68,8 +61,8 @@ namespace UnityEngine
             Input.up[0] = true;
             var target = pressed;
             pressed = null;
-            Send(target, "OnMouseUp");
-            if (!dragged) Send(target, "OnMouseUpAsButton");
+            Engine.Send(target, "OnMouseUp");
+            if (!dragged) Engine.Send(target, "OnMouseUpAsButton");
         });
 
         /// <summary>Left button down on the object for one frame, up the next.</summary>
@@ -97,44 +90,19 @@ namespace UnityEngine
         public static void Hover(GameObject target) => InFrame(() =>
         {
             if (hovered == target) return;
-            Send(hovered, "OnMouseExit");
+            Engine.Send(hovered, "OnMouseExit");
             hovered = target;
             Input.mousePosition = target.transform.position;
-            Send(target, "OnMouseEnter");
+            Engine.Send(target, "OnMouseEnter");
         });
 
         public static void Leave() => InFrame(() =>
         {
-            Send(hovered, "OnMouseExit");
+            Engine.Send(hovered, "OnMouseExit");
             hovered = null;
         });
 
         public static void PressKey(KeyCode key) => InFrame(() => Input.keys.Add(key));
-
-        static Collider2D ColliderOf(GameObject g) =>
-            g.GetComponent<Collider2D>() ?? (g.transform.childCount > 0 ? g.transform.GetChild(0).gameObject.GetComponent<Collider2D>() : null);
-
-        /// <summary>
-        /// The physics engine's part: the two objects come into contact. A trigger on either side
-        /// sends OnTriggerEnter2D, else OnCollisionEnter2D, to both, each with the other's collider.
-        /// A missing or disabled collider makes no contact.
-        /// </summary>
-        public static void Touch(GameObject a, GameObject b) => InFrame(() =>
-        {
-            Collider2D ca = ColliderOf(a), cb = ColliderOf(b);
-            if (ca == null || cb == null || !ca.enabled || !cb.enabled || !a.activeInHierarchy || !b.activeInHierarchy) return;
-            Engine.contacts.Add((ca, cb));
-            if (ca.isTrigger || cb.isTrigger)
-            {
-                Send(a, "OnTriggerEnter2D", cb);
-                Send(b, "OnTriggerEnter2D", ca);
-            }
-            else
-            {
-                Send(a, "OnCollisionEnter2D", new Collision2D { collider = cb });
-                Send(b, "OnCollisionEnter2D", new Collision2D { collider = ca });
-            }
-        });
 
         /// <summary>The active scene, one object a line, indented under its parent.</summary>
         public static string Listing()
