@@ -9,21 +9,6 @@ namespace Example
     {
         static readonly string[] SeaAnimals = { "fish", "turtle", "seal", "dolphin" };
 
-        static GameObject Camera(float x = 0, float y = 0)
-        {
-            var camera = Obj("Main Camera", null, x, y);
-            camera.tag = "MainCamera";
-            camera.AddComponent<UnityEngine.Camera>();
-            return camera;
-        }
-
-        static T Collider<T>(GameObject g, bool trigger = true) where T : Collider2D
-        {
-            var c = g.AddComponent<T>();
-            c.isTrigger = trigger;
-            return c;
-        }
-
         /// <summary>A drawn-path puzzle prefab: markers 1..n between start and end (a path that misses the starfish), starfish and one obstacle.</summary>
         static LineDragger Puzzle(string name, FishiesLevelManager manager, ParticleSystemCleaner badEffect, Vector2[] markers, Vector2[] starfish, Vector2 obstacle)
         {

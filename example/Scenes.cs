@@ -90,6 +90,21 @@ namespace Example
             return EngineHost.MarkPrefab(p.gameObject.AddComponent<T>());
         }
 
+        static GameObject Camera(float x = 0, float y = 0)
+        {
+            var camera = Obj("Main Camera", null, x, y);
+            camera.tag = "MainCamera";
+            camera.AddComponent<UnityEngine.Camera>();
+            return camera;
+        }
+
+        static T Collider<T>(GameObject g, bool trigger = true) where T : Collider2D
+        {
+            var c = g.AddComponent<T>();
+            c.isTrigger = trigger;
+            return c;
+        }
+
         static string[] Numbered(string prefix, int from, int to) => Enumerable.Range(from, to - from + 1).Select(i => prefix + i).ToArray();
 
         // ---- scenes ----

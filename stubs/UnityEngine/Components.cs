@@ -72,16 +72,16 @@ namespace UnityEngine
         /// Falls by gravity and moves by its velocity; moving down onto a solid collider that has no
         /// body, it stops on its top.
         /// </summary>
-        internal void Move(List<Collider2D> colliders)
+        internal void Move(Dictionary<Collider2D, Rigidbody2D> bodies)
         {
             velocity.y -= 9.81f * gravityScale * Engine.step;
             float drop = velocity.y * Engine.step, lift = 0;
             transform.position = transform.position + (Vector3)velocity * Engine.step;
             if (drop >= 0) return;
-            foreach (var own in colliders.Where(c => c.body == this && !c.isTrigger))
-                foreach (var ground in colliders.Where(c => c.body == null && !c.isTrigger))
+            foreach (var own in bodies.Where(c => c.Value == this && !c.Key.isTrigger))
+                foreach (var ground in bodies.Where(c => c.Value == null && !c.Key.isTrigger))
                 {
-                    Rect a = own.box, b = ground.box;
+                    Rect a = own.Key.box, b = ground.Key.box;
                     float top = b.y + b.height;
                     if (a.x < b.x + b.width && b.x < a.x + a.width && a.y < top && a.y - drop >= top - 1e-3f)
                         lift = Math.Max(lift, top - a.y);
@@ -184,7 +184,7 @@ namespace UnityEngine
     public static class Input
     {
         internal static readonly bool[] down = new bool[3], up = new bool[3];
-        internal static readonly System.Collections.Generic.HashSet<KeyCode> keys = new System.Collections.Generic.HashSet<KeyCode>();
+        internal static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
         public static Vector3 mousePosition { get; internal set; }
         public static bool GetMouseButtonDown(int button) => down[button];
         public static bool GetMouseButtonUp(int button) => up[button];
