@@ -574,10 +574,6 @@ public class AnimalsAndRooms : MonoBehaviour
                     {
                         lvl3Cadru[i].SetActive(false);
                     }
-                    // The list is rebuilt on every tap, so only the most recently tapped button is
-                    // blocked, not all earlier ones.
-                    clickedAlready = new List<GameObject>();
-
                     clickedAlready.Add(target);
                     int targetIndex = Array.IndexOf(lvl3Btns, target);
                     lvl3Cadru[targetIndex].SetActive(true);

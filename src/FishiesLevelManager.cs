@@ -33,10 +33,9 @@ public class FishiesLevelManager : MonoBehaviour
 	public bool canClick=true;
 
 	/// <summary>
-	/// Throws once levelIndex reaches types.Length, so button handlers must not run after the game
-	/// ends.
+	/// Once levelIndex reaches types.Length the game has ended, and no puzzle's buttons act.
 	/// </summary>
-	public LevelType currentLevelType => types[levelIndex];
+	public LevelType currentLevelType => levelIndex < types.Length ? types[levelIndex] : LevelType.BOORING;
 
 	[ReadOnly]
 	public GameObject currentLevel;

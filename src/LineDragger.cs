@@ -89,7 +89,7 @@ public class LineDragger : MonoBehaviour
             dragTarget.transform.position = position;
         }
 
-        if (Input.GetMouseButtonUp(0) || Input.GetMouseButtonUp(1) || Input.GetMouseButtonUp(1))
+        if (Input.GetMouseButtonUp(0) || Input.GetMouseButtonUp(1) || Input.GetMouseButtonUp(2))
         {
             dragTarget = null;
             // The line is redrawn once more after release, before genPath goes off, so the final
@@ -130,7 +130,10 @@ public class LineDragger : MonoBehaviour
         }
 
         animal.CurrentChild.GetComponent<Animator>().Play("idle");
-        pathTween.Pause();
+        if (pathTween != null)
+        {
+            pathTween.Pause();
+        }
     }
 
     private void doneTween()

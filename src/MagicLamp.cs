@@ -346,6 +346,10 @@ public class MagicLamp : MonoBehaviour
                     monkeyHead.GetComponent<ObjectSequence>().setCurrentChildIndex(1);
                     canClickOnCheck = false;
                     canClick = false;
+                    // A replay's pending steps end with the answer, so its click can't open
+                    // selection before the next question has been asked.
+                    CancelInvoke();
+                    canStartSound = true;
                     for (int a = 0; a < allSelected.Count; a++)
                     {
                         allSelected[a].transform.DOMove(new Vector3(bagPos.transform.position.x, bagPos.transform.position.y, 0f), 0.3f).SetEase(Ease.OutBack);
@@ -599,6 +603,8 @@ public class MagicLamp : MonoBehaviour
                 monkeyHead.GetComponent<ObjectSequence>().setCurrentChildIndex(1);
                 canClickOnCheck = false;
                 canClick = false;
+                CancelInvoke();
+                canStartSound = true;
                 for (int a = 0; a < allSelected.Count; a++)
                 {
                     allSelected[a].transform.DOMove(new Vector3(bagPos.transform.position.x, bagPos.transform.position.y, 0f), 0.3f).SetEase(Ease.OutBack);

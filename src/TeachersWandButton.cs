@@ -20,7 +20,7 @@ public class TeachersWandButton : MonoBehaviour
 			UnityEngine.Debug.Log(UnityEngine.Application.dataPath);
 			// Opens Explorer on "Zauberstab des Lehrers", one folder above Application.dataPath,
 			// through the relative argument and working directory.
-			Process process = new Process
+			using Process process = new Process
 			{
 				StartInfo = new ProcessStartInfo
 				{
@@ -31,8 +31,16 @@ public class TeachersWandButton : MonoBehaviour
 			};
 			process.Start();
 			
-			// This blocks the main thread, and so the game, until Explorer is ready for input.
-			process.WaitForInputIdle();
+			// This blocks the main thread, and so the game, until Explorer is ready for input. An
+			// Explorer that handed the folder on to a running one, or shows no window, has none to
+			// wait for.
+			try
+			{
+				process.WaitForInputIdle();
+			}
+			catch (System.InvalidOperationException)
+			{
+			}
 		}
 	}
 }

@@ -181,6 +181,8 @@ namespace UnityEngine
         public void Invoke(string methodName, float time) =>
             Engine.invokes.Add(new Engine.Timed { owner = this, method = methodName, due = Engine.now + time - 1e-6, seq = Engine.seq++ });
 
+        public void CancelInvoke() => Engine.invokes.RemoveAll(t => t.owner == this);
+
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             var co = new Coroutine { owner = this };
