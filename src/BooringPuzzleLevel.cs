@@ -19,7 +19,7 @@ public class BooringPuzzleLevel : MonoBehaviour
     public GameObject[] puzzlePieces;
     public GameObject puzzleFrame;
 
-    public UnityEngine.AudioClip[] allS = new AudioClip[35];
+    public AudioClip[] allS = new AudioClip[35];
     private SoundClipList curSounds = new SoundClipList();
     private SoundClip[] allSounds = new SoundClip[35];
 
@@ -43,8 +43,8 @@ public class BooringPuzzleLevel : MonoBehaviour
     private SoundClip badFXClip;
     public bool canClick;
 
-    public UnityEngine.AudioClip donePuzzleFX;
-    public UnityEngine.AudioClip badFX;
+    public AudioClip donePuzzleFX;
+    public AudioClip badFX;
 
     public event UnityEngine.Events.UnityAction LevelDone;
     public event UnityEngine.Events.UnityAction BadClick;
@@ -68,7 +68,7 @@ public class BooringPuzzleLevel : MonoBehaviour
             allSounds[i] = sManager.addSound(allS[i], "VOICE");
         }
 
-        foreach (UnityEngine.GameObject g in puzzlePieces)
+        foreach (GameObject g in puzzlePieces)
         {
             g.SetActive(false);
         }
@@ -188,7 +188,7 @@ public class BooringPuzzleLevel : MonoBehaviour
 
             // The first level shown uses count-plus-object clip names, and later levels add the
             // colour taken from the child's name prefix.
-            if (UnityEngine.GameObject.Find("SCRIPT").GetComponent<BooringPuzzleLevelManager>().levelsShown <= 1)
+            if (GameObject.Find("SCRIPT").GetComponent<BooringPuzzleLevelManager>().levelsShown <= 1)
             {
                 this.currentPlaying = this.sManager.getLayerByName("VOICE").getSoundByName(this.askedFrame.activeElements.Count.ToString() + "_" + this.askedFrame.activeElements[0].gameObject.name).Play();
             } else

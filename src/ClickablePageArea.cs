@@ -61,21 +61,21 @@ public class ClickablePageArea : MonoBehaviour
         collider.size = _areaRenderer.bounds.size;
     }
 
-    private void OnBookAreaClick(GameObject target, EduUtils.Events.MouseEventType type)
+    private void OnBookAreaClick(GameObject target, MouseEventType type)
     {
         // Click and hover are checked separately; with CaptureEvents false, all three events and
         // the overlay stay silent.
-        if (type == EduUtils.Events.MouseEventType.DOWN && CaptureEvents) // Linksklick
+        if (type == MouseEventType.DOWN && CaptureEvents) // Linksklick
         {
             OnAreaClick?.Invoke(Metadata);
         }
 
-        if (type == EduUtils.Events.MouseEventType.OVER && CaptureEvents)
+        if (type == MouseEventType.OVER && CaptureEvents)
         {
             OnAreaOver?.Invoke(Metadata);
             ShowOverlay(true);
         }
-        else if (type == EduUtils.Events.MouseEventType.EXIT && CaptureEvents)
+        else if (type == MouseEventType.EXIT && CaptureEvents)
         {
             OnAreaExit?.Invoke();
             ShowOverlay(false);

@@ -10,7 +10,7 @@ public class GameButton : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-		gameObject.GetOrAddComponent<MouseEventSystem>().MouseEvent += new GenericMouseEvent<GameObject>.MouseDelegate(gameClick);
+		gameObject.GetOrAddComponent<MouseEventSystem>().MouseEvent += gameClick;
 	}
 	void gameClick(GameObject target, MouseEventType type)
 	{

@@ -10,7 +10,7 @@ public class GameCloseButtonGerman : MonoBehaviour
 {
     void Start()
     {
-		gameObject.GetOrAddComponent<MouseEventSystem>().MouseEvent += new GenericMouseEvent<GameObject>.MouseDelegate(handleCloseGame);
+		gameObject.GetOrAddComponent<MouseEventSystem>().MouseEvent += handleCloseGame;
 	}
 	void handleCloseGame(GameObject target, MouseEventType type)
 	{

@@ -29,7 +29,7 @@ public class LineDragger : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        (animal.gameObject).AddComponent <ColliderEventSystem>().TriggerEntered += animalCollision;
+        animal.gameObject.AddComponent<ColliderEventSystem>().TriggerEntered += animalCollision;
         foreach (Transform t in creator.IntermediateObject)
         {
             t.gameObject.AddComponent<MouseEventSystem>().MouseEvent += dragableMouseDown;

@@ -238,7 +238,7 @@ public class MagicLamp : MonoBehaviour
         {
             lvl1Objects[a].GetComponent<ObjectSequence>().CurrentChildIndex = (uint)frames[a];
             lvl1Objects[a].transform.position = initPos[a];
-            (lvl1Objects[a].transform.DOScale(new Vector3(1, 1, 0), 0.3f).SetEase(Ease.OutBack)).SetDelay(0.05f * a);
+            lvl1Objects[a].transform.DOScale(new Vector3(1, 1, 0), 0.3f).SetEase(Ease.OutBack).SetDelay(0.05f * a);
         }
         newSound = true;
         // The coroutine waits for any running sound chain to yield before starting the new prompt.
@@ -371,7 +371,7 @@ public class MagicLamp : MonoBehaviour
                     {
                         Debug.Log("next level");
                         Invoke("scaleItDown", 0.4f);
-                        (smoke.transform.DOScale(new Vector3(0, 0, 0), 0.5f).SetEase(Ease.OutBack)).SetDelay(1f);
+                        smoke.transform.DOScale(new Vector3(0, 0, 0), 0.5f).SetEase(Ease.OutBack).SetDelay(1f);
                         Invoke("doGameLvl2", 1.5f);
                     }
                     else
@@ -421,7 +421,7 @@ public class MagicLamp : MonoBehaviour
     {
         for (int a = 0; a < lvl1Objects.Length; a++)
         {
-            (lvl1Objects[a].transform.DOScale(new Vector3(0, 0, 0), 0.3f).SetEase(Ease.OutBack)).SetDelay(0.05f * a);
+            lvl1Objects[a].transform.DOScale(new Vector3(0, 0, 0), 0.3f).SetEase(Ease.OutBack).SetDelay(0.05f * a);
         }
     }
 
@@ -532,7 +532,7 @@ public class MagicLamp : MonoBehaviour
         for (int a = 0; a < lvl2Objects.Length; a++)
         {
             lvl2Objects[a].transform.position = initPos[a];
-            (lvl2Objects[a].transform.DOScale(new Vector3(1, 1, 0), 0.3f).SetEase(Ease.OutBack)).SetDelay(0.05f * a);
+            lvl2Objects[a].transform.DOScale(new Vector3(1, 1, 0), 0.3f).SetEase(Ease.OutBack).SetDelay(0.05f * a);
         }
         newSound = true;
         StartCoroutine(NewSound(nrSound[corNr - 2], "nextSound1"));
@@ -648,7 +648,7 @@ public class MagicLamp : MonoBehaviour
     {
         for (int a = 0; a < lvl2Objects.Length; a++)
         {
-            (lvl2Objects[a].transform.DOScale(new Vector3(0, 0, 0), 0.3f).SetEase(Ease.OutBack)).SetDelay(0.05f * a);
+            lvl2Objects[a].transform.DOScale(new Vector3(0, 0, 0), 0.3f).SetEase(Ease.OutBack).SetDelay(0.05f * a);
         }
     }
 

@@ -56,7 +56,7 @@ public class PathCreator : MonoBehaviour
         float numPoints = 300;
         for (int i = 0; i <= numPoints; i++)
         {
-            float progr = ((float)i * 100f / numPoints) / 100f;
+            float progr = (i * 100f / numPoints) / 100f;
             Vector3 worldPoint = tween.PathGetPoint(progr);
             worldPoint.z = -1;
 

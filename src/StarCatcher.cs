@@ -222,7 +222,7 @@ public class StarCatcher : MonoBehaviour {
 		sManager.Play(goodFXClip);
 
 		other.SetActive (false);
-		GameObject eff = Instantiate (effect) as GameObject;
+		GameObject eff = Instantiate (effect);
 		eff.transform.position = stars [currentLevel].transform.position;
 
 		stars [currentLevel].GetComponent<ObjectSequence>().setCurrentChildIndex(1);

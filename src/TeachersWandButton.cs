@@ -11,7 +11,7 @@ public class TeachersWandButton : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-		gameObject.GetOrAddComponent<MouseEventSystem>().MouseEvent += new GenericMouseEvent<GameObject>.MouseDelegate(openTeachersWand);
+		gameObject.GetOrAddComponent<MouseEventSystem>().MouseEvent += openTeachersWand;
 	}
 	void openTeachersWand(GameObject target, MouseEventType type)
 	{
@@ -25,7 +25,7 @@ public class TeachersWandButton : MonoBehaviour
 				StartInfo = new ProcessStartInfo
 				{
 					FileName = "explorer.exe",
-					WorkingDirectory = (UnityEngine.Application.dataPath != null ? UnityEngine.Application.dataPath : string.Empty),
+					WorkingDirectory = UnityEngine.Application.dataPath ?? string.Empty,
 					Arguments = @"..\Zauberstab des Lehrers",
 				}
 			};
