@@ -158,7 +158,7 @@ public class BooringLevel : MonoBehaviour
 
             Randomizer r = new Randomizer(1,4);
 
-            int random = cardRandom.getRandom();
+            cardRandom.getRandom();
 
             Debug.Log("Asking for:" + cards[0].children[cardRandom.randomRule.getLastBlock()-1].name);
 

@@ -15,7 +15,7 @@ using EduUtils.Interface.Navigation;
 public class CasperTheShopliftingGhost : MonoBehaviour
 {
     /// <summary>
-    /// The question limit in askQ is the literal 5, and this field is not used.
+    /// The number of questions askQ puts before the game ends.
     /// </summary>
     public int toAsk = 5;
   
@@ -165,11 +165,11 @@ public class CasperTheShopliftingGhost : MonoBehaviour
         askQ();
     }
     /// <summary>
-    /// After five questions the game scores against 20 and switches to the stars scene.
+    /// After toAsk questions the game scores against 20 and switches to the stars scene.
     /// </summary>
     private void askQ()
     {
-        if(this.asked >= 5)
+        if(this.asked >= toAsk)
         {
             Debug.Log("end game good!");
             StarCounter.setAnswers(20, badClicks);
@@ -179,7 +179,7 @@ public class CasperTheShopliftingGhost : MonoBehaviour
 
         badClicksList = new List<ObjectSequence>();
         // qRandom draws 1 to 7, so only the first seven items can be asked.
-        int textType = this.qRandom.getRandom(false)-1;
+        this.qRandom.getRandom(false);
 
         int foundedIndex = -1;
 

@@ -17,7 +17,7 @@ public class InterfaceActionNameParser : IInterfaceActionNameParser
         }
         // The text after the last "part" must be an integer, or int.Parse throws. For example,
         // "x_part3" gives 3.
-        int number = int.Parse(action.target.Split(new string[] { "part" }, System.StringSplitOptions.None)[action.target.Split(new string[] { "part" }, System.StringSplitOptions.None).Length - 1]);
+        int number = int.Parse(action.target.Split(new string[] { "part" }, System.StringSplitOptions.None)[^1]);
         CapElementType cap_type;
         // Only MOVIE actions with subtype PART become lessons. Everything else is a game.
         if (action.type == ActionType.MOVIE)

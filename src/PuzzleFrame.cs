@@ -28,7 +28,7 @@ public class PuzzleFrame : MonoBehaviour
         }
 
         activeElements = new List<ObjectSequence>();
-        var targetType = new ObjectSequence[0];
+        ObjectSequence[] targetType;
         if (type == 0)
         {
             targetType = flowers;
